@@ -119,8 +119,9 @@ public static class Scene {
 
 	/// <summary>A touch on a HUD button, as NGUI hands it on: pressed, then released.</summary>
 	public static void Press(string button) {
-		GameObject.Find(button).SendMessage("OnPress", true);
-		GameObject.Find(button).SendMessage("OnPress", false);
+		GameObject pressed = GameObject.Find(button);
+		pressed.SendMessage("OnPress", true);
+		pressed.SendMessage("OnPress", false);
 	}
 
 	/// <summary>The player touches the nearest object with that tag, as physics would report it.</summary>

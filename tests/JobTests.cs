@@ -18,6 +18,11 @@ public class JobTests {
 		Engine.Frame(Scene.FrameTime);
 	}
 
+	public static void Hit() {
+		Scene.Make("Rock", null, "Obtacle").AddComponent<Collider>();
+		Touch("Obtacle");
+	}
+
 	public static GameObject Spawn(string path, string name) {
 		GameObject go = (GameObject)Object.Instantiate(Resources.Load(path));
 		go.name = name;
@@ -93,10 +98,9 @@ public class JobTests {
 
 	[Fact]
 	public void ObstacleBreaksShieldThenKills() {
-		Scene.Make("Rock", null, "Obtacle").AddComponent<Collider>();
 		PlayerPrefs.SetInt("BestScore", 0);
 		Touch("Bubble");
-		Touch("Obtacle");
+		Hit();
 		Assert.Equal("shield_broken", Body.shieldEffect.GetComponent<tk2dSpriteAnimator>().playing);
 		Scene.Wait(0.3f);
 		Assert.False(Hero.isUsingShield);
@@ -206,8 +210,7 @@ public class JobTests {
 	[Fact]
 	public void CameraShakesAndComesBack() {
 		Transform view = Camera.main.transform;
-		Scene.Make("Rock", null, "Obtacle").AddComponent<Collider>();
-		Touch("Obtacle");
+		Hit();
 		Engine.Frame(Scene.FrameTime);
 		Assert.NotEqual("(0.0, 0.0, -10.0)", view.position.ToString());
 		Scene.Wait(1f);

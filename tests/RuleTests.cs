@@ -8,11 +8,6 @@ public class RuleTests {
 		Scene.Load(800, 480);
 	}
 
-	static void HitWithoutShield() {
-		Scene.Make("Rock", null, "Obtacle").AddComponent<Collider>();
-		Touch("Obtacle");
-	}
-
 	[Fact]
 	public void PlayerComesFromResourcesWhenSceneHasNone() {
 		Scene.Load(800, 480, false);
@@ -35,7 +30,7 @@ public class RuleTests {
 		Scene.Wait(10.1f);
 		Spawn("Item/1", "1");
 		Touch("Item");
-		HitWithoutShield();
+		Hit();
 		Scene.Wait(0.2f);
 		Assert.True(Hero.isAlive);
 	}
@@ -55,7 +50,7 @@ public class RuleTests {
 	public void GameOverKeepsHigherBestAndBlocksButtons() {
 		PlayerPrefs.SetInt("BestScore", 5);
 		Scene.Wait(10.1f);
-		HitWithoutShield();
+		Hit();
 		Scene.Wait(3.2f);
 		Assert.Equal((GameState.GameOver, "5"), (GamePlay.Instance.state, Label("BestScore")));
 		Scene.Press("Close");
