@@ -11,7 +11,7 @@ public class AdMobManager : MonoBehaviour {
     private bool isShowingFullScreenAdv = false;
     
     string publisherID = "YOUR_ADMOB_PUBLISHER_ID";
-    string medianID = "YOUR_MEDIATION_ID";
+    string mediationID = "YOUR_MEDIATION_ID";
     
  	float refreshTime = 10f;
 	
